@@ -10,12 +10,13 @@ public class EmptyGameobject : MonoBehaviour {
 		// lane change.
 		iTween.MoveTo(this.gameObject,iTween.Hash("position",new Vector3(-85f,-280,0),"time",1.0f));
 		iTween.RotateTo(this.gameObject,iTween.Hash("z",-30f,"time",0.3f));
-		// Fades from 1 to 0 over one second; the update handler is empty, so only the tween runs.
+		// Fades the sprite's alpha from 1 to 0 over one second.
 		iTween.ValueTo(this.gameObject,iTween.Hash("from",1,"to",0,"time",1f,"onupdate","OnUpdateTween","onupdatetarget",this.gameObject));
 		
 	}
 	void OnUpdateTween(float value){
-		
+		tk2dBaseSprite a = this.gameObject.GetComponent<tk2dBaseSprite>();
+		a.color = new Color(a.color.r,a.color.g,a.color.b, value);
 	}
 	
 }
