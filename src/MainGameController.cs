@@ -106,9 +106,9 @@ public class MainGameController : MonoBehaviour {
 		yield return new WaitForSeconds(0.04f);
 		Car1.transform.position=new Vector3(-270f,-280f,0f);
 		Car2.transform.position=new Vector3(270f,-280f,0f);
-		// All-zero quaternion is used as the reset rotation.
-		Car1.transform.rotation=new Quaternion(0, 0, 0, 0);
-		Car2.transform.rotation=new Quaternion(0, 0, 0, 0);
+		// The identity rotation sets the cars straight again.
+		Car1.transform.rotation=Quaternion.identity;
+		Car2.transform.rotation=Quaternion.identity;
 		car1isleft=true;
 		car2isleft=false;
 		Enemy.isrecycle=false;

@@ -21,7 +21,8 @@ namespace UnityEngine {
 	public struct Quaternion {
 		public float x, y, z, w;
 		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-		// The game turns in z alone; an all-zero quaternion reads as angle 0.
+		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
+		// The game turns in z alone.
 		public Vector3 eulerAngles { get { return new Vector3(0, 0, (float)(Math.Atan2(z, w) * 360 / Math.PI)); } }
 		public static Quaternion Euler(float x, float y, float z) { double r = z * Math.PI / 360; return new Quaternion(0, 0, (float)Math.Sin(r), (float)Math.Cos(r)); }
 	}
