@@ -142,7 +142,7 @@ namespace UnityEngine {
 
 	public class Transform : Component {
 		public Vector3 position;
-		public Quaternion rotation = new Quaternion(0, 0, 0, 1);
+		public Quaternion rotation = Quaternion.identity;
 		internal List<Transform> children = new List<Transform>();
 		Transform parentTransform;
 
