@@ -43,7 +43,7 @@ public class BackgroundMusicController : MonoBehaviour {
 
 	void Setup(){
 		if(audioSrc==null){
-			audioSrc = this.gameObject.AddComponent<AudioSource>() as AudioSource;
+			audioSrc = this.gameObject.AddComponent<AudioSource>();
 			audioSrc.playOnAwake=false;
 			audioSrc.loop=true;
 			CheckBGMusicState();

@@ -54,7 +54,7 @@ public class EffectMusicController : MonoBehaviour {
 			audioSrc = this.gameObject.GetComponent<AudioSource>();
 		}
 		if(audioSrc==null){
-			audioSrc = this.gameObject.AddComponent<AudioSource>() as AudioSource;
+			audioSrc = this.gameObject.AddComponent<AudioSource>();
 			audioSrc.playOnAwake=false;
 			
 			// Volume follows the saved preference only when the AudioSource is newly added here.
