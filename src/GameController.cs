@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Random = UnityEngine.Random;
 
 /// <summary>
 /// Switches between title, instructions and main game panels and handles the sound and share
