@@ -15,8 +15,8 @@ public class EmptyGameobject : MonoBehaviour {
 		
 	}
 	void OnUpdateTween(float value){
-		tk2dBaseSprite a = this.gameObject.GetComponent<tk2dBaseSprite>();
-		a.color = new Color(a.color.r,a.color.g,a.color.b, value);
+		tk2dBaseSprite sprite = this.gameObject.GetComponent<tk2dBaseSprite>();
+		sprite.color = new Color(sprite.color.r,sprite.color.g,sprite.color.b, value);
 	}
 	
 }

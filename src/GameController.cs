@@ -50,8 +50,8 @@ public class GameController : MonoBehaviour {
 
 	void OnUpdateTween(float value){
 		// Fades only the sprite alpha, keeping its RGB.
-		tk2dBaseSprite a = WayScene.GetComponent<tk2dBaseSprite>();
-		a.color = new Color(a.color.r,a.color.g,a.color.b, value);  
+		tk2dBaseSprite sprite = WayScene.GetComponent<tk2dBaseSprite>();
+		sprite.color = new Color(sprite.color.r,sprite.color.g,sprite.color.b, value);  
 
 	}
 	void Start(){
