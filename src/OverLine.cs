@@ -127,41 +127,41 @@ public class OverLine : MonoBehaviour {
 		// Loop exits on pause or game over and is not restarted by Continue.
 		while(!MainGameController.isgameover&&!MainGameController.ispause){
 			// 0..3 picks one of two obstacle types in one of the two left lanes.
-			var m = Random.Range(0,4);
+			var pick = Random.Range(0,4);
 			if(MainGameController.score<5){
 				// Below score 5 spawns come every 1.2-1.5 s, later every 0.6-0.9 s.
 				yield return new WaitForSeconds(Random.Range(1.2f,1.5f));
-				if(m==0){by.Spawn(po1);}
-				if(m==1){bf.Spawn(po1);}
-				if(m==2){by.Spawn(po2);}
-				if(m==3){bf.Spawn(po2);}
+				if(pick==0){by.Spawn(po1);}
+				if(pick==1){bf.Spawn(po1);}
+				if(pick==2){by.Spawn(po2);}
+				if(pick==3){bf.Spawn(po2);}
 			}
 			else{
 				yield return new WaitForSeconds(Random.Range(0.6f,0.9f));
-				if(m==0){by.Spawn(po1);}
-				if(m==1){bf.Spawn(po1);}
-				if(m==2){by.Spawn(po2);}
-				if(m==3){bf.Spawn(po2);}
+				if(pick==0){by.Spawn(po1);}
+				if(pick==1){bf.Spawn(po1);}
+				if(pick==2){by.Spawn(po2);}
+				if(pick==3){bf.Spawn(po2);}
 			}
 		}
 	}
 	IEnumerator lineright(){
 		while(!MainGameController.isgameover&&!MainGameController.ispause){
-			var n = Random.Range(0,4);
+			var pick = Random.Range(0,4);
 			if(MainGameController.score<5){
 				yield return new WaitForSeconds(Random.Range(1.2f,1.5f));
-				if(n==0){ry.Spawn(po3);}
-				if(n==1){rf.Spawn(po3);}
-				if(n==2){ry.Spawn(po4);}
-				if(n==3){rf.Spawn(po4);}
+				if(pick==0){ry.Spawn(po3);}
+				if(pick==1){rf.Spawn(po3);}
+				if(pick==2){ry.Spawn(po4);}
+				if(pick==3){rf.Spawn(po4);}
 			}
 			else{
 				// The right side's fast interval tops out at 0.8 s, not 0.9 s.
 				yield return new WaitForSeconds(Random.Range(0.6f,0.8f));
-				if(n==0){ry.Spawn(po3);}
-				if(n==1){rf.Spawn(po3);}
-				if(n==2){ry.Spawn(po4);}
-				if(n==3){rf.Spawn(po4);}
+				if(pick==0){ry.Spawn(po3);}
+				if(pick==1){rf.Spawn(po3);}
+				if(pick==2){ry.Spawn(po4);}
+				if(pick==3){rf.Spawn(po4);}
 			}
 		}
 	}
